@@ -76,14 +76,18 @@ namespace Artech.Genexus.Common {
 }
 
 namespace Artech.Genexus.Common.Objects {
-    public class Transaction : Artech.Architecture.Common.Objects.KBObject {
+    using Artech.Architecture.Common.Objects;
+
+    public class Transaction : KBObject {
         public string[] Key { get; set; }
     }
 }
 
 namespace Artech.Packages.Patterns.Objects {
+    using Artech.Architecture.Common.Objects;
+
     public class PatternInstance {
-        public Artech.Architecture.Common.Objects.KBModel Model { get; set; }
+        public KBModel Model { get; set; }
     }
 
     public class PatternInstanceElement {}
